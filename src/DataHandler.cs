@@ -1,0 +1,212 @@
+using System.IO;
+using System.Text.Json;
+using RaltaRo.ListContent;
+using static RaltaRo.Utilities;
+
+namespace RaltaRo;
+
+internal class DataHandler
+{
+    /// <summary>
+    /// Every file of the app lives below Documents/BELTAZO-NoTas/App under this root.
+    /// </summary>
+    public static string path = $@"C://Users/{Environment.UserName}/Documents";
+    /// <summary>
+    /// Creates only what is missing, so it can run on every start. The JSON files start as zero
+    /// bytes; deserializing those throws, and Load then keeps its current lists.
+    /// </summary>
+    public static void Create()
+    {
+        string parent = Path.Combine(path, "BELTAZO-NoTas");
+        if(!Directory.Exists(parent))
+            Directory.CreateDirectory(parent);
+
+        string p_parent = Path.Combine(Path.Combine(path, "BELTAZO-NoTas"), "App");
+        if(!Directory.Exists(p_parent))
+            Directory.CreateDirectory(p_parent);
+        
+        string f_parent = Path.Combine(Path.Combine(Path.Combine(path, "BELTAZO-NoTas"), "App"), "Notes");
+        if(!Directory.Exists(f_parent))
+            Directory.CreateDirectory(f_parent);
+
+        string justData1 = "notepads.json";
+        string justData2 = Path.Combine(Path.Combine(Path.Combine(path, "BELTAZO-NoTas"), "App"), justData1);
+        if(!File.Exists(justData2))
+            File.Create(justData2).Dispose();
+
+        string justData3 = "notes.json";
+        string justData4 = Path.Combine(Path.Combine(Path.Combine(path, "BELTAZO-NoTas"), "App"), justData3);
+        if(!File.Exists(justData4))
+            File.Create(justData4).Dispose();
+
+        
+    }
+
+    /// <summary>
+    /// Replaces both files whole. The paths must match the ones Create makes.
+    /// </summary>
+    public static void Save()
+    {
+        string path1 = $@"C://Users/{Environment.UserName}/Documents/BELTAZO-NoTas/App/notepads.json";
+        File.WriteAllText(path1, JsonSerializer.Serialize(Utilities.listNotePads));
+
+        string path2 = $@"C://Users/{Environment.UserName}/Documents/BELTAZO-NoTas/App/notes.json";
+        File.WriteAllText(path2, JsonSerializer.Serialize(Utilities.listNotes));
+    }
+
+    public static void Load()
+    {
+        // Each file loads on its own. A missing, empty or invalid file is only logged and leaves
+        // that list unchanged; a JSON null becomes an empty list.
+        try
+        {
+            var path1 = $@"C://Users/{Environment.UserName}/Documents/BELTAZO-NoTas/App/notepads.json";
+            Utilities.listNotePads = JsonSerializer.Deserialize<List<ListContent.NB_Content>>(File.ReadAllText(path1)) ?? new List<NB_Content>();
+        }
+        catch (Exception ex) {
+            Console.WriteLine(ex.Message);
+        }
+
+        try
+        {
+            var path2 = $@"C://Users/{Environment.UserName}/Documents/BELTAZO-NoTas/App/notes.json";
+            Utilities.listNotes = JsonSerializer.Deserialize<List<NotesContent>>(File.ReadAllText(path2)) ?? new List<NotesContent>();
+        }
+        catch (Exception ex) {
+            Console.WriteLine(ex.Message);
+        }
+    }
+
+    /// <summary>
+    /// Moves the folder first, then its {name}.nts file. Any exception is logged and stops the
+    /// rename, so the folder can end up renamed while the file keeps its old name.
+    /// </summary>
+    public static void RenameNotes(string oldName, string newName)
+    {
+        string path0 = Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), oldName);
+        
+        try
+        {
+            if(Directory.Exists(path0))
+            {
+                Directory.Move(path0, Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), newName));
+                if(File.Exists(Path.Combine(Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), newName), oldName+".nts")))
+                    File.Move(Path.Combine(Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), newName), oldName+".nts"), Path.Combine(Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), newName),newName+".nts"));
+            }
+        }
+        catch (Exception ex) {
+            Console.WriteLine(ex.Message);
+        }
+    }
+///<summary>
+///Creating Folder and File of Notebook and Notes
+///</summary>
+    public static void CreateNoteFolderFile(string name, NoteTypes type)
+    {
+        if (type == NoteTypes.Text)
+        {
+            string path1 = Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), name);
+            
+            if(!Directory.Exists(path1))
+                Directory.CreateDirectory(path1);
+            
+            string fileName = $"{name}.nts";
+            string fileName2 = $"{name}.md";
+            string filePath = Path.Combine(path1, fileName);
+            string filePath2 = Path.Combine(path1, fileName2);
+
+            if(!File.Exists(filePath))
+                File.Create(filePath).Dispose();
+            if(!File.Exists(filePath2))
+                File.Create(filePath2).Dispose();
+        }
+        else
+        if(type != NoteTypes.Drawings)
+        {
+            string path1 = Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), name);
+            
+            if(!Directory.Exists(path1))
+                Directory.CreateDirectory(path1);
+            
+            string fileName = $"{name}.nts";
+            string fileName2 = $"{name}-ink.nts";
+            string filePath = Path.Combine(path1, fileName);
+            string filePath2 = Path.Combine(path1, fileName2);
+
+            if(!File.Exists(filePath))
+                File.Create(filePath).Dispose();
+            if(!File.Exists(filePath2))
+                File.Create(filePath2).Dispose();
+        }
+        else
+        {
+            string path1 = Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), name);
+            
+            if(!Directory.Exists(path1))
+                Directory.CreateDirectory(path1);
+            
+            string fileName = $"{name}.nts";
+            string filePath = Path.Combine(path1, fileName);
+
+            if(!File.Exists(filePath))
+                File.Create(filePath).Dispose();
+        }
+    }
+
+    /// <summary>
+    /// Removes the note's folder with all its contents. A missing folder is ignored, and the JSON
+    /// lists are not touched.
+    /// </summary>
+    public static void DeleteNoteFolderFile(string name)
+    {
+        string path0 = Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), name);
+        
+        if(Directory.Exists(path0))
+            Directory.Delete(path0, true);
+    }
+
+    //Save/Load Tasks
+    public static void SaveTasks(string note)
+    {
+        if (Utilities.listTasks.Count >= 0)
+        {
+
+            string path1 = Path.Combine(Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), note), note+".nts");
+
+            if(!File.Exists(path1))
+                File.Create(path1).Dispose();
+
+            File.WriteAllText(path1, JsonSerializer.Serialize(Utilities.listTasks));
+
+            Console.WriteLine("ST "+Utilities.listTasks.Count);
+            Console.WriteLine("Erfolg bei ST");
+        }
+    }
+    
+    /// <summary>
+    /// A missing or empty file gives an empty list. Invalid JSON throws to the caller, since
+    /// nothing here catches it.
+    /// </summary>
+    public static List<TaskContent> LoadTasks(string note)
+    {
+        string path1 = Path.Combine(Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), note), note+".nts");
+
+        if (!File.Exists(path1)) { return new List<TaskContent>(); }
+        
+        string pi = File.ReadAllText(path1);
+        if(pi.Length >= 1)
+        {
+            Console.WriteLine("Erfolg bei LT");
+            return JsonSerializer.Deserialize<List<TaskContent>>(pi) ?? new List<TaskContent>();
+        }   
+        else
+        {
+            Console.WriteLine("Kein Erfolg bei LT");
+            return new List<TaskContent>();
+        }
+        
+    }
+
+
+
+}
