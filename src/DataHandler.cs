@@ -47,10 +47,10 @@ internal class DataHandler
     /// </summary>
     public static void Save()
     {
-        string path1 = $@"C://Users/{Environment.UserName}/Documents/BELTAZO-NoTas/App/notepads.json";
+        string path1 = path + "/BELTAZO-NoTas/App/notepads.json";
         File.WriteAllText(path1, JsonSerializer.Serialize(Utilities.listNotePads));
 
-        string path2 = $@"C://Users/{Environment.UserName}/Documents/BELTAZO-NoTas/App/notes.json";
+        string path2 = path + "/BELTAZO-NoTas/App/notes.json";
         File.WriteAllText(path2, JsonSerializer.Serialize(Utilities.listNotes));
     }
 
@@ -60,7 +60,7 @@ internal class DataHandler
         // that list unchanged; a JSON null becomes an empty list.
         try
         {
-            var path1 = $@"C://Users/{Environment.UserName}/Documents/BELTAZO-NoTas/App/notepads.json";
+            var path1 = path + "/BELTAZO-NoTas/App/notepads.json";
             Utilities.listNotePads = JsonSerializer.Deserialize<List<ListContent.NB_Content>>(File.ReadAllText(path1)) ?? new List<NB_Content>();
         }
         catch (Exception ex) {
@@ -69,7 +69,7 @@ internal class DataHandler
 
         try
         {
-            var path2 = $@"C://Users/{Environment.UserName}/Documents/BELTAZO-NoTas/App/notes.json";
+            var path2 = path + "/BELTAZO-NoTas/App/notes.json";
             Utilities.listNotes = JsonSerializer.Deserialize<List<NotesContent>>(File.ReadAllText(path2)) ?? new List<NotesContent>();
         }
         catch (Exception ex) {

@@ -23,7 +23,7 @@ using System.Windows.Threading;
 using static System.Collections.Specialized.BitVector32;
 using static System.Runtime.CompilerServices.RuntimeHelpers;
 using static System.Xml.Schema.XmlSchemaInference;
-using static RaltaRo.ListContent;
+using RaltaRo.ListContent;
 using static RaltaRo.MainWindow;
 using static System.Environment;
 using static RaltaRo.Utilities;
