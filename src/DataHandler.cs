@@ -78,8 +78,9 @@ internal class DataHandler
     }
 
     /// <summary>
-    /// Moves the folder first, then its {name}.nts file. Any exception is logged and stops the
-    /// rename, so the folder can end up renamed while the file keeps its old name.
+    /// Moves the folder first, then its {name}.nts, {name}.md and {name}-ink.nts files where they
+    /// exist. Any exception is logged and stops the rename, so the folder can end up renamed while
+    /// a file keeps its old name.
     /// </summary>
     public static void RenameNotes(string oldName, string newName)
     {
@@ -90,8 +91,10 @@ internal class DataHandler
             if(Directory.Exists(path0))
             {
                 Directory.Move(path0, Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), newName));
-                if(File.Exists(Path.Combine(Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), newName), oldName+".nts")))
-                    File.Move(Path.Combine(Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), newName), oldName+".nts"), Path.Combine(Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), newName),newName+".nts"));
+                // Text notes also keep {name}.md, drawings {name}-ink.nts.
+                foreach (string ending in new[] { ".nts", ".md", "-ink.nts" })
+                    if(File.Exists(Path.Combine(Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), newName), oldName+ending)))
+                        File.Move(Path.Combine(Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), newName), oldName+ending), Path.Combine(Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), newName),newName+ending));
             }
         }
         catch (Exception ex) {

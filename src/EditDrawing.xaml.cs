@@ -142,7 +142,8 @@ namespace RaltaRo
         {
             var me = sender as TextBox;
             // e0 stays true only if no note, including this one, already has the trimmed name. An
-            // unchanged name therefore takes the else branch and just restores the text.
+            // unchanged name therefore takes the else branch and just restores the text; a name
+            // taken by another note also shows an error first.
             bool e0 = true;
             foreach (var item in Utilities.listNotes)
             {
@@ -164,13 +165,13 @@ namespace RaltaRo
             }
             else
             {
-                TB_Name.Text = Utilities.listNotes[Utilities.currentNotesIndex].Name;
-
                 if (me.Name == "TB_Name" && me.Text != Utilities.listNotes[Utilities.currentNotesIndex].Name)
                 {
                     TellBox tB = new TellBox("This name is already taken", "Error");
                     tB.ShowDialog();
                 }
+
+                TB_Name.Text = Utilities.listNotes[Utilities.currentNotesIndex].Name;
             }
         }
 
@@ -214,10 +215,10 @@ namespace RaltaRo
 
         void Closed(object sender, EventArgs e)
         {
-            // If the note at currentNotesIndex no longer has the shown name, the dialog changed or
+            // If no note is left at currentNotesIndex, or it no longer has the shown name, the dialog
             // removed it, so the page leaves for the notes list. A cancelled dialog keeps the user
             // here.
-            if (Utilities.listNotes[Utilities.currentNotesIndex].Name != TB_Name.Text)
+            if (Utilities.currentNotesIndex >= Utilities.listNotes.Count || Utilities.listNotes[Utilities.currentNotesIndex].Name != TB_Name.Text)
             {
                 NavigationService.GetNavigationService(this).Navigate(new Uri("Notes.xaml", UriKind.RelativeOrAbsolute));
             }

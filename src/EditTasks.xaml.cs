@@ -46,6 +46,7 @@ namespace RaltaRo
 
         private void SetPad_btn_Click(object sender, RoutedEventArgs e)
         {
+            LB_listPads.Items.Clear();
             foreach (NB_Content item in Utilities.listNotePads)
             {
                 LB_listPads.Items.Add(item.Name);
@@ -163,8 +164,8 @@ namespace RaltaRo
         {
             if ((sender as CheckBox).IsChecked == true)
             {
-                // The task is found through LB_Tasks.SelectedIndex, not through the clicked
-                // checkbox, so this relies on that row being selected.
+                // The task is found through LB_Tasks.SelectedIndex, which the PreviewMouseDown
+                // handler sets to the clicked row.
                 Utilities.listTasks[LB_Tasks.SelectedIndex].IsDone = true;
                 // A done task gets priority 0 so that it sorts below all open tasks. Unticking it
                 // gives priority 1.
@@ -185,9 +186,16 @@ namespace RaltaRo
             LB_Tasks.ItemsSource = Utilities.listTasks;
         }
 
+        /// <summary>
+        /// The row's button and check box take the click, so the row under the mouse is selected
+        /// here first: their handlers work on LB_Tasks.SelectedIndex.
+        /// </summary>
         private void LB_Tasks_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-
+            if (ItemsControl.ContainerFromElement(LB_Tasks, (DependencyObject)e.OriginalSource) is ListBoxItem row)
+            {
+                row.IsSelected = true;
+            }
         }
 
         private void Click_Btn_Click(object sender, RoutedEventArgs e)
@@ -209,10 +217,10 @@ namespace RaltaRo
 
         private void Closed(object sender, EventArgs e)
         {
-            // The handler runs however the dialog closes. A note at the current index whose name
-            // no longer matches the text box means this list was deleted, so the page returns to
-            // Notes.xaml.
-            if (Utilities.listNotes[Utilities.currentNotesIndex].Name != TB_Name.Text) { NavigationService.GetNavigationService(this).Navigate(new Uri("Notes.xaml", UriKind.RelativeOrAbsolute)); }
+            // The handler runs however the dialog closes. No note at the current index, or one whose
+            // name no longer matches the text box, means this list was deleted, so the page returns
+            // to Notes.xaml.
+            if (Utilities.currentNotesIndex >= Utilities.listNotes.Count || Utilities.listNotes[Utilities.currentNotesIndex].Name != TB_Name.Text) { NavigationService.GetNavigationService(this).Navigate(new Uri("Notes.xaml", UriKind.RelativeOrAbsolute)); }
         }
     }
 }

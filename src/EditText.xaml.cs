@@ -180,10 +180,10 @@ namespace RaltaRo
 
         private void Closed(object? sender, EventArgs e)
         {
-            // The page leaves for the note list only when the note at the current index no longer
-            // carries this page's name. Otherwise it stays here, which happens when the user
-            // cancels.
-            if (Utilities.listNotes[Utilities.currentNotesIndex].Name != TB_Name.Text)
+            // The page leaves for the note list only when no note is left at the current index or
+            // it no longer carries this page's name. Otherwise it stays here, which happens when
+            // the user cancels.
+            if (Utilities.currentNotesIndex >= Utilities.listNotes.Count || Utilities.listNotes[Utilities.currentNotesIndex].Name != TB_Name.Text)
             {
                 NavigationService.GetNavigationService(this).Navigate(new Uri("Notes.xaml", UriKind.RelativeOrAbsolute));
             }

@@ -320,25 +320,24 @@ namespace RaltaRo
 
         private void LB_Notes_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // SelectedIndex is used as an index into listNotes, so it points to the right note
-            // only while LB_Notes shows listNotes in its original order.
-            currentNotesIndex = LB_Notes.SelectedIndex;
+            // LB_Notes may show a filtered list, so the selected note is looked up in listNotes.
+            currentNotesIndex = Utilities.listNotes.IndexOf((NotesContent)LB_Notes.SelectedItem);
 
-            if (Utilities.listNotes[LB_Notes.SelectedIndex].Type == 0)
+            if (Utilities.listNotes[currentNotesIndex].Type == 0)
             {
                 // The note's folder and file are created again before opening, so the editor
                 // always has a file to load.
-                DataHandler.CreateNoteFolderFile(Utilities.listNotes[LB_Notes.SelectedIndex].Name, Utilities.listNotes[LB_Notes.SelectedIndex].Type);
+                DataHandler.CreateNoteFolderFile(Utilities.listNotes[currentNotesIndex].Name, Utilities.listNotes[currentNotesIndex].Type);
                 NavigationService.GetNavigationService(this).Navigate(new Uri("EditTasks.xaml", UriKind.RelativeOrAbsolute));
             }
-            else if (Utilities.listNotes[LB_Notes.SelectedIndex].Type == NoteTypes.Text)
+            else if (Utilities.listNotes[currentNotesIndex].Type == NoteTypes.Text)
             {
-                DataHandler.CreateNoteFolderFile(Utilities.listNotes[LB_Notes.SelectedIndex].Name, Utilities.listNotes[LB_Notes.SelectedIndex].Type);
+                DataHandler.CreateNoteFolderFile(Utilities.listNotes[currentNotesIndex].Name, Utilities.listNotes[currentNotesIndex].Type);
                 NavigationService.GetNavigationService(this).Navigate(new Uri("EditText.xaml", UriKind.RelativeOrAbsolute));
             }
-            else if (Utilities.listNotes[LB_Notes.SelectedIndex].Type == NoteTypes.Draw)
+            else if (Utilities.listNotes[currentNotesIndex].Type == NoteTypes.Draw)
             {
-                DataHandler.CreateNoteFolderFile(Utilities.listNotes[LB_Notes.SelectedIndex].Name, Utilities.listNotes[LB_Notes.SelectedIndex].Type);
+                DataHandler.CreateNoteFolderFile(Utilities.listNotes[currentNotesIndex].Name, Utilities.listNotes[currentNotesIndex].Type);
                 NavigationService.GetNavigationService(this).Navigate(new Uri("EditDrawing.xaml", UriKind.RelativeOrAbsolute));
             }
         }
@@ -358,6 +357,9 @@ namespace RaltaRo
                 Name = NotepadName_TB.Text,
                 Date = DateTime.Now,
             });
+            // RB_All is checked before the list is cleared, as in TB_Closed, so that RB_All_Checked
+            // never runs without a selected notepad.
+            RB_All.IsChecked = true;
             LB_NB.Items.Clear();
             LB_NB.Items.Add("All");
             LB_NB.SelectedIndex = 0;

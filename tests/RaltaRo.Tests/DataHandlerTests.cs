@@ -87,6 +87,20 @@ public class DataHandlerTests : IDisposable
     }
 
     [Fact]
+    public void RenameNotes_MovesTheFolderAndEveryFileOfTheNoteToTheNewName()
+    {
+        DataHandler.CreateNoteFolderFile("text", NoteTypes.Text);
+        DataHandler.CreateNoteFolderFile("ink", NoteTypes.Draw);
+
+        DataHandler.RenameNotes("text", "text2");
+        DataHandler.RenameNotes("ink", "ink2");
+
+        Assert.Equal(["text2.md", "text2.nts"], Directory.GetFiles(Path.Combine(Notes, "text2")).Select(Path.GetFileName).Order(StringComparer.Ordinal));
+        Assert.Equal(["ink2-ink.nts", "ink2.nts"], Directory.GetFiles(Path.Combine(Notes, "ink2")).Select(Path.GetFileName).Order(StringComparer.Ordinal));
+        Assert.False(Directory.Exists(Path.Combine(Notes, "text")));
+    }
+
+    [Fact]
     public void DeleteNoteFolderFile_RemovesTheFolder_AndIgnoresAMissingOne()
     {
         DataHandler.CreateNoteFolderFile("gone", NoteTypes.Text);
