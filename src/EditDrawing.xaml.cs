@@ -311,10 +311,21 @@ namespace RaltaRo
         }
 
 
+        /// <summary>
+        /// Adds the colour picked in the Windows colour dialog and selects it for the pen.
+        /// Cancelling changes nothing.
+        /// </summary>
         private void colorAdd_Btn_Click(object sender, RoutedEventArgs e)
         {
-            
-        } 
+            using var dialog = new System.Windows.Forms.ColorDialog();
+            if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            {
+                colors.Add(new ColorListProps { Color = Color.FromRgb(dialog.Color.R, dialog.Color.G, dialog.Color.B) });
+                // Refresh keeps the current selection, so the selection handler never sees -1.
+                LB_Colors.Items.Refresh();
+                LB_Colors.SelectedIndex = colors.Count - 1;
+            }
+        }
 
         #endregion COLOR
 
