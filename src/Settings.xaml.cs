@@ -187,6 +187,7 @@ namespace RaltaRo
                     Properties.Settings.Default.Save();
                     break;
             }
+            App.ApplyMode();
         }
     }
 }
