@@ -91,10 +91,11 @@ internal class DataHandler
             if(Directory.Exists(path0))
             {
                 Directory.Move(path0, Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), newName));
+                string folder = Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), newName);
                 // Text notes also keep {name}.md, drawings {name}-ink.nts.
                 foreach (string ending in new[] { ".nts", ".md", "-ink.nts" })
-                    if(File.Exists(Path.Combine(Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), newName), oldName+ending)))
-                        File.Move(Path.Combine(Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), newName), oldName+ending), Path.Combine(Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), newName),newName+ending));
+                    if(File.Exists(Path.Combine(folder, oldName+ending)))
+                        File.Move(Path.Combine(folder, oldName+ending), Path.Combine(folder, newName+ending));
             }
         }
         catch (Exception ex) {

@@ -12,6 +12,8 @@ public class DataHandlerTests : IDisposable
     private string App => Path.Combine(root, "BELTAZO-NoTas", "App");
     private string Notes => Path.Combine(App, "Notes");
 
+    private string[] FilesOf(string note) => Directory.GetFiles(Path.Combine(Notes, note)).Select(f => Path.GetFileName(f)).Order(StringComparer.Ordinal).ToArray();
+
     public DataHandlerTests()
     {
         Directory.CreateDirectory(root);
@@ -83,7 +85,7 @@ public class DataHandlerTests : IDisposable
     {
         DataHandler.CreateNoteFolderFile("n", Enum.Parse<NoteTypes>(type));
 
-        Assert.Equal(files.Split(' '), Directory.GetFiles(Path.Combine(Notes, "n")).Select(Path.GetFileName).Order(StringComparer.Ordinal));
+        Assert.Equal(files.Split(' '), FilesOf("n"));
     }
 
     [Fact]
@@ -95,8 +97,8 @@ public class DataHandlerTests : IDisposable
         DataHandler.RenameNotes("text", "text2");
         DataHandler.RenameNotes("ink", "ink2");
 
-        Assert.Equal(["text2.md", "text2.nts"], Directory.GetFiles(Path.Combine(Notes, "text2")).Select(Path.GetFileName).Order(StringComparer.Ordinal));
-        Assert.Equal(["ink2-ink.nts", "ink2.nts"], Directory.GetFiles(Path.Combine(Notes, "ink2")).Select(Path.GetFileName).Order(StringComparer.Ordinal));
+        Assert.Equal(["text2.md", "text2.nts"], FilesOf("text2"));
+        Assert.Equal(["ink2-ink.nts", "ink2.nts"], FilesOf("ink2"));
         Assert.False(Directory.Exists(Path.Combine(Notes, "text")));
     }
 
