@@ -125,7 +125,7 @@ internal class DataHandler
                 File.Create(filePath2).Dispose();
         }
         else
-        if(type != NoteTypes.Drawings)
+        if(type == NoteTypes.Draw)
         {
             string path1 = Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), name);
             

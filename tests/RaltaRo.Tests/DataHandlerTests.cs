@@ -78,6 +78,7 @@ public class DataHandlerTests : IDisposable
     }
 
     [Theory]
+    [InlineData("Tasks", "n.nts")]
     [InlineData("Text", "n.md n.nts")]
     [InlineData("Draw", "n-ink.nts n.nts")]
     [InlineData("Drawings", "n.nts")]
