@@ -131,6 +131,7 @@ namespace RaltaRo
                 // RenameNotes needs both names. The in-memory name is updated after that.
                 DataHandler.RenameNotes(Utilities.listNotes[Utilities.currentNotesIndex].Name, TB_Name.Text.Trim());
                 Utilities.listNotes[Utilities.currentNotesIndex].Name = TB_Name.Text.Trim();
+                TB_Name.Text = Utilities.listNotes[Utilities.currentNotesIndex].Name;
                 MainWindow.UpdateTitle("BELTAZO-NoTas - Edit " + Utilities.listNotes[Utilities.currentNotesIndex].Name + " (" + Utilities.listNotes[Utilities.currentNotesIndex].Type.ToString() + ")");
                 DataHandler.Save();
             } else
@@ -253,11 +254,11 @@ namespace RaltaRo
             {
                 if (caret.CompareTo(lineStart) < 0) break;
 
+                ++lineNumber;
+
                 int lines = 0;
                 lineStart = lineStart.GetLineStartPosition(1, out lines);
                 if (lines == 0) break;
-
-                ++lineNumber;
             }
 
             return lineNumber;
@@ -277,7 +278,7 @@ namespace RaltaRo
         {
             TB_pos.Text = "Ln " + LineNumber().ToString() + ", Col " + ColumnNumber().ToString();
             // Count Words
-            var wordCount = Regex.Matches(new TextRange(RTB.Document.ContentStart, RTB.Document.ContentEnd).Text, @"[\W]+").Count;
+            var wordCount = Regex.Matches(new TextRange(RTB.Document.ContentStart, RTB.Document.ContentEnd).Text, @"[\w]+").Count;
             TB_w.Text = "Words: " + wordCount;
         }
 
@@ -294,7 +295,6 @@ namespace RaltaRo
             if (dialog == true)
             {
                 // Print Document =================================================================
-                d.PrintVisual((Visual)RTB, "printing as visual");
                 d.PrintDocument(((IDocumentPaginatorSource)RTB.Document).DocumentPaginator, "printing as paginator");
             }
 
@@ -332,7 +332,7 @@ namespace RaltaRo
                 if (System.IO.File.Exists(_fileName))
                 {
                     TextRange range = new TextRange(RTB.Document.ContentStart, RTB.Document.ContentEnd);
-                    FileStream fStream = new FileStream(_fileName, FileMode.OpenOrCreate);
+                    using FileStream fStream = new FileStream(_fileName, FileMode.OpenOrCreate);
                     range.Load(fStream, System.Windows.DataFormats.XamlPackage);
                     fStream.Close();
                 }
@@ -408,7 +408,7 @@ namespace RaltaRo
                 {
 
                     TextRange range = new TextRange(RTB_MD.Document.ContentStart, RTB_MD.Document.ContentEnd);
-                    FileStream fStream = new FileStream(file, FileMode.OpenOrCreate);
+                    using FileStream fStream = new FileStream(file, FileMode.OpenOrCreate);
                     range.Load(fStream, System.Windows.DataFormats.Text);
 
                     var pipeline = new MarkdownPipelineBuilder().UseAdvancedExtensions().UseColorCode().Build();
@@ -438,11 +438,11 @@ namespace RaltaRo
             {
                 if (caret.CompareTo(lineStart) < 0) break;
 
+                ++lineNumber;
+
                 int lines = 0;
                 lineStart = lineStart.GetLineStartPosition(1, out lines);
                 if (lines == 0) break;
-
-                ++lineNumber;
             }
 
             return lineNumber;
@@ -483,7 +483,7 @@ namespace RaltaRo
                 Console.WriteLine(htm);
                 TB_posMD.Text = "Ln " + LineNumberMD().ToString() + ", Col " + ColumnNumberMD().ToString();
                 // Count Words
-                var wordCount = Regex.Matches(new TextRange(RTB_MD.Document.ContentStart, RTB_MD.Document.ContentEnd).Text, @"[\W]+").Count;
+                var wordCount = Regex.Matches(new TextRange(RTB_MD.Document.ContentStart, RTB_MD.Document.ContentEnd).Text, @"[\w]+").Count;
                 TB_wMD.Text = "Words: " + wordCount;
             }
             catch (Exception ex)
