@@ -84,6 +84,7 @@ namespace RaltaRo
                 // because RenameNotes needs both the old and the new name.
                 DataHandler.RenameNotes(Utilities.listNotes[Utilities.currentNotesIndex].Name, TB_Name.Text.Trim());
                 Utilities.listNotes[Utilities.currentNotesIndex].Name = TB_Name.Text.Trim();
+                TB_Name.Text = Utilities.listNotes[Utilities.currentNotesIndex].Name;
                 MainWindow.UpdateTitle("BELTAZO-NoTas - Edit " + Utilities.listNotes[Utilities.currentNotesIndex].Name + " (" + Utilities.listNotes[Utilities.currentNotesIndex].Type + ")");
             }
             else if (ctr.Name == "TB_Name" && ctr.Text != Utilities.listNotes[Utilities.currentNotesIndex].Name)
@@ -162,22 +163,22 @@ namespace RaltaRo
 
         private void CHB_Done_Click(object sender, RoutedEventArgs e)
         {
+            // The task is the clicked check box's own row, whichever row is selected.
+            TaskContent task = (TaskContent)((CheckBox)sender).DataContext;
             if ((sender as CheckBox).IsChecked == true)
             {
-                // The task is found through LB_Tasks.SelectedIndex, which the PreviewMouseDown
-                // handler sets to the clicked row.
-                Utilities.listTasks[LB_Tasks.SelectedIndex].IsDone = true;
+                task.IsDone = true;
                 // A done task gets priority 0 so that it sorts below all open tasks. Unticking it
                 // gives priority 1.
-                Utilities.listTasks[LB_Tasks.SelectedIndex].Priority = 0;
+                task.Priority = 0;
                 Save();
             }
             else
             {
                 if (Utilities.listTasks.Count >= 1)
                 {
-                    Utilities.listTasks[LB_Tasks.SelectedIndex].IsDone = false;
-                    Utilities.listTasks[LB_Tasks.SelectedIndex].Priority = 1;
+                    task.IsDone = false;
+                    task.Priority = 1;
                 }
                 Save();
             }
