@@ -160,6 +160,7 @@ namespace RaltaRo
                 // find the existing data.
                 DataHandler.RenameNotes(Utilities.listNotes[Utilities.currentNotesIndex].Name, TB_Name.Text.Trim());
                 Utilities.listNotes[Utilities.currentNotesIndex].Name = TB_Name.Text.Trim();
+                TB_Name.Text = Utilities.listNotes[Utilities.currentNotesIndex].Name;
                 MainWindow.UpdateTitle("BELTAZO-NoTas - Edit " + Utilities.listNotes[Utilities.currentNotesIndex].Name + " (" + Utilities.listNotes[Utilities.currentNotesIndex].Type.ToString() + ")");
                 DataHandler.Save();
             }
@@ -355,7 +356,7 @@ namespace RaltaRo
         {
             try
             {
-                FileStream stream = new FileStream(DataHandler.path + @"/BELTAZO-NoTas/App/Notes/" + TB_Name.Text + "/" + TB_Name.Text + "-ink.nts", FileMode.Open);
+                using FileStream stream = new FileStream(DataHandler.path + @"/BELTAZO-NoTas/App/Notes/" + TB_Name.Text + "/" + TB_Name.Text + "-ink.nts", FileMode.Open);
                 ink.Strokes = new StrokeCollection(stream);
                 stream.Close();
             }
