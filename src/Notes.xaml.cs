@@ -147,8 +147,8 @@ namespace RaltaRo
 
         /// <summary>
         /// Builds a default name of the form "Unknown" plus a number. Only the first note whose
-        /// name contains "Unknown" is used, and the text after its first 7 characters must parse as
-        /// an integer. For example, "Unknown4" gives "Unknown5".
+        /// name contains "Unknown" and whose text after its first 7 characters parses as an integer
+        /// is used. For example, "Unknown4" gives "Unknown5".
         /// </summary>
         private string CheckName()
         {
@@ -157,9 +157,9 @@ namespace RaltaRo
             int newnumber = 1;
             foreach (var note in Utilities.listNotes)
             {
-                if (note.Name.Contains("Unknown"))
+                if (note.Name.Contains("Unknown") && int.TryParse(note.Name.Substring(7), out int number))
                 {
-                    newnumber = int.Parse(note.Name.Substring(7)) + 1;
+                    newnumber = number + 1;
                     break;
                 }
             }
@@ -173,10 +173,12 @@ namespace RaltaRo
             }
             else
             {
-                // Fallback when the name is taken: the note count and a "1" are appended. For
-                // example, "Unknown5" with 9 notes gives "Unknown591". This result is not checked
-                // again.
-                return name + (Utilities.listNotes.Count).ToString() + (1).ToString();
+                // Fallback when the name is taken: the note count and the first number from 1 that
+                // gives a free name are appended. For example, "Unknown5" with 9 notes gives
+                // "Unknown591".
+                int suffix = 1;
+                while (!CheckNameAvailable(name + (Utilities.listNotes.Count).ToString() + (suffix).ToString())) suffix++;
+                return name + (Utilities.listNotes.Count).ToString() + (suffix).ToString();
             }
         }
 
