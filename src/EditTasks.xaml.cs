@@ -189,7 +189,7 @@ namespace RaltaRo
 
         /// <summary>
         /// The row's button and check box take the click, so the row under the mouse is selected
-        /// here first: their handlers work on LB_Tasks.SelectedIndex.
+        /// here first: the button's handler works on LB_Tasks.SelectedIndex.
         /// </summary>
         private void LB_Tasks_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
