@@ -358,7 +358,6 @@ namespace RaltaRo
             {
                 using FileStream stream = new FileStream(DataHandler.path + @"/BELTAZO-NoTas/App/Notes/" + TB_Name.Text + "/" + TB_Name.Text + "-ink.nts", FileMode.Open);
                 ink.Strokes = new StrokeCollection(stream);
-                stream.Close();
             }
             catch (Exception e)
             {

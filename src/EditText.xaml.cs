@@ -334,7 +334,6 @@ namespace RaltaRo
                     TextRange range = new TextRange(RTB.Document.ContentStart, RTB.Document.ContentEnd);
                     using FileStream fStream = new FileStream(_fileName, FileMode.OpenOrCreate);
                     range.Load(fStream, System.Windows.DataFormats.XamlPackage);
-                    fStream.Close();
                 }
             }
             catch (Exception ex)
@@ -418,7 +417,6 @@ namespace RaltaRo
                     string htm = "<!DOCTYPE html><html><head><style>" + RaltaRo.MarkDownStyles.CSS() + "</style></head><body>" + result + "</body></html>";
 
                     targetDisplay.NavigateToString(htm);
-                    fStream.Close();
                 }
             }
             catch (Exception ex)
