@@ -268,8 +268,7 @@ namespace RaltaRo
                         sortList.Add(note);
                         Console.WriteLine("hilfe 1");
                     }
-                    // Type 0 is handled as the tasks type here and in LB_Notes_SelectionChanged.
-                    if (RB_Tasks.IsChecked == true && note.Type == 0)
+                    if (RB_Tasks.IsChecked == true && note.Type == NoteTypes.Tasks)
                     {
                         sortList.Add(note);
                     }
@@ -295,7 +294,7 @@ namespace RaltaRo
                         sortedList.Add(note);
                         Console.WriteLine("hilfe 2");
                     }
-                    if (RB_Tasks.IsChecked == true && note.Type == 0)
+                    if (RB_Tasks.IsChecked == true && note.Type == NoteTypes.Tasks)
                     {
                         sortedList.Add(note);
                     }
@@ -325,7 +324,7 @@ namespace RaltaRo
             // LB_Notes may show a filtered list, so the selected note is looked up in listNotes.
             currentNotesIndex = Utilities.listNotes.IndexOf((NotesContent)LB_Notes.SelectedItem);
 
-            if (Utilities.listNotes[currentNotesIndex].Type == 0)
+            if (Utilities.listNotes[currentNotesIndex].Type == NoteTypes.Tasks)
             {
                 // The note's folder and file are created again before opening, so the editor
                 // always has a file to load.
