@@ -21,23 +21,21 @@ internal class DataHandler
         if(!Directory.Exists(parent))
             Directory.CreateDirectory(parent);
 
-        string p_parent = Path.Combine(Path.Combine(path, "BELTAZO-NoTas"), "App");
-        if(!Directory.Exists(p_parent))
-            Directory.CreateDirectory(p_parent);
+        string appFolder = Path.Combine(Path.Combine(path, "BELTAZO-NoTas"), "App");
+        if(!Directory.Exists(appFolder))
+            Directory.CreateDirectory(appFolder);
         
-        string f_parent = Path.Combine(Path.Combine(Path.Combine(path, "BELTAZO-NoTas"), "App"), "Notes");
-        if(!Directory.Exists(f_parent))
-            Directory.CreateDirectory(f_parent);
+        string notesFolder = Path.Combine(Path.Combine(Path.Combine(path, "BELTAZO-NoTas"), "App"), "Notes");
+        if(!Directory.Exists(notesFolder))
+            Directory.CreateDirectory(notesFolder);
 
-        string justData1 = "notepads.json";
-        string justData2 = Path.Combine(Path.Combine(Path.Combine(path, "BELTAZO-NoTas"), "App"), justData1);
-        if(!File.Exists(justData2))
-            File.Create(justData2).Dispose();
+        string notepadsFile = Path.Combine(Path.Combine(Path.Combine(path, "BELTAZO-NoTas"), "App"), "notepads.json");
+        if(!File.Exists(notepadsFile))
+            File.Create(notepadsFile).Dispose();
 
-        string justData3 = "notes.json";
-        string justData4 = Path.Combine(Path.Combine(Path.Combine(path, "BELTAZO-NoTas"), "App"), justData3);
-        if(!File.Exists(justData4))
-            File.Create(justData4).Dispose();
+        string notesFile = Path.Combine(Path.Combine(Path.Combine(path, "BELTAZO-NoTas"), "App"), "notes.json");
+        if(!File.Exists(notesFile))
+            File.Create(notesFile).Dispose();
 
         
     }
@@ -84,14 +82,14 @@ internal class DataHandler
     /// </summary>
     public static void RenameNotes(string oldName, string newName)
     {
-        string path0 = Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), oldName);
+        string path0 = Path.Combine(path + "/BELTAZO-NoTas/App/Notes", oldName);
         
         try
         {
             if(Directory.Exists(path0))
             {
-                Directory.Move(path0, Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), newName));
-                string folder = Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), newName);
+                Directory.Move(path0, Path.Combine(path + "/BELTAZO-NoTas/App/Notes", newName));
+                string folder = Path.Combine(path + "/BELTAZO-NoTas/App/Notes", newName);
                 // Text notes also keep {name}.md, drawings {name}-ink.nts.
                 foreach (string ending in new[] { ".nts", ".md", "-ink.nts" })
                     if(File.Exists(Path.Combine(folder, oldName+ending)))
@@ -109,7 +107,7 @@ internal class DataHandler
     {
         if (type == NoteTypes.Text)
         {
-            string path1 = Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), name);
+            string path1 = Path.Combine(path + "/BELTAZO-NoTas/App/Notes", name);
             
             if(!Directory.Exists(path1))
                 Directory.CreateDirectory(path1);
@@ -127,7 +125,7 @@ internal class DataHandler
         else
         if(type == NoteTypes.Draw)
         {
-            string path1 = Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), name);
+            string path1 = Path.Combine(path + "/BELTAZO-NoTas/App/Notes", name);
             
             if(!Directory.Exists(path1))
                 Directory.CreateDirectory(path1);
@@ -144,7 +142,7 @@ internal class DataHandler
         }
         else
         {
-            string path1 = Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), name);
+            string path1 = Path.Combine(path + "/BELTAZO-NoTas/App/Notes", name);
             
             if(!Directory.Exists(path1))
                 Directory.CreateDirectory(path1);
@@ -163,7 +161,7 @@ internal class DataHandler
     /// </summary>
     public static void DeleteNoteFolderFile(string name)
     {
-        string path0 = Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), name);
+        string path0 = Path.Combine(path + "/BELTAZO-NoTas/App/Notes", name);
         
         if(Directory.Exists(path0))
             Directory.Delete(path0, true);
@@ -175,7 +173,7 @@ internal class DataHandler
         if (Utilities.listTasks.Count >= 0)
         {
 
-            string path1 = Path.Combine(Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), note), note+".nts");
+            string path1 = Path.Combine(Path.Combine(path + "/BELTAZO-NoTas/App/Notes", note), note+".nts");
 
             if(!File.Exists(path1))
                 File.Create(path1).Dispose();
@@ -193,15 +191,15 @@ internal class DataHandler
     /// </summary>
     public static List<TaskContent> LoadTasks(string note)
     {
-        string path1 = Path.Combine(Path.Combine(Path.Combine(new string[] {path + "/BELTAZO-NoTas/App/Notes"}), note), note+".nts");
+        string path1 = Path.Combine(Path.Combine(path + "/BELTAZO-NoTas/App/Notes", note), note+".nts");
 
         if (!File.Exists(path1)) { return new List<TaskContent>(); }
         
-        string pi = File.ReadAllText(path1);
-        if(pi.Length >= 1)
+        string json = File.ReadAllText(path1);
+        if(json.Length >= 1)
         {
             Console.WriteLine("Erfolg bei LT");
-            return JsonSerializer.Deserialize<List<TaskContent>>(pi) ?? new List<TaskContent>();
+            return JsonSerializer.Deserialize<List<TaskContent>>(json) ?? new List<TaskContent>();
         }   
         else
         {
