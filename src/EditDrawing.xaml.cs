@@ -141,20 +141,20 @@ namespace RaltaRo
         private void TB_Name_LostFocus(object sender, RoutedEventArgs e)
         {
             var me = sender as TextBox;
-            // e0 stays true only if no note, including this one, already has the trimmed name. An
-            // unchanged name therefore takes the else branch and just restores the text; a name
+            // canName stays true only if no note, including this one, already has the trimmed name.
+            // An unchanged name therefore takes the else branch and just restores the text; a name
             // taken by another note also shows an error first.
-            bool e0 = true;
+            bool canName = true;
             foreach (var item in Utilities.listNotes)
             {
                 if (item.Name == this.TB_Name.Text.Trim())
                 {
-                    e0 = false;
+                    canName = false;
                     break;
                 }
             }
 
-            if (e0)
+            if (canName)
             {
                 // Runs before the in-memory rename because RenameNotes is given the old name to
                 // find the existing data.

@@ -25,7 +25,7 @@ namespace RaltaRo
         /// Each colour's position here is the index LB_c reports, so the order must match the list
         /// shown.
         /// </summary>
-        List<ColorContent> cl = new()
+        List<ColorContent> colors = new()
                 {
                     new ColorContent()
                     {
@@ -80,7 +80,7 @@ namespace RaltaRo
             // Font-Größen-Liste
             cmbFontSize.ItemsSource = new List<double>() { 8, 9, 10, 11, 12, 13, 14, 16, 18, 20, 22, 24, 26, 28, 32, 36, 48, 72, 96 };
 
-            LB_c.ItemsSource = cl;
+            LB_c.ItemsSource = colors;
             // Both files sit in a folder named after the note, so their paths depend on
             // TB_Name.Text. The .nts file holds rich text as a XAML package, and the .md file
             // holds plain Markdown.
@@ -302,7 +302,7 @@ namespace RaltaRo
 
         private void LB_c_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            RTB.Selection.ApplyPropertyValue(TextElement.ForegroundProperty, cl[LB_c.SelectedIndex].Color);
+            RTB.Selection.ApplyPropertyValue(TextElement.ForegroundProperty, colors[LB_c.SelectedIndex].Color);
             popup1.IsOpen = false;
         }
 
