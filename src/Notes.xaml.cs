@@ -153,7 +153,6 @@ namespace RaltaRo
         private string CheckName()
         {
             string name = "Unknown";
-            string notetaker = "";
             int newnumber = 1;
             foreach (var note in Utilities.listNotes)
             {
@@ -163,13 +162,12 @@ namespace RaltaRo
                     break;
                 }
             }
-            // The chained assignment also puts the numbered name into name, so the fallback below
-            // adds its digits after that number.
-            notetaker = name = name + (newnumber).ToString();
+            // The fallback below adds its digits after this number.
+            name = name + newnumber.ToString();
 
-            if (CheckNameAvailable(notetaker))
+            if (CheckNameAvailable(name))
             {
-                return notetaker;
+                return name;
             }
             else
             {
@@ -177,8 +175,8 @@ namespace RaltaRo
                 // gives a free name are appended. For example, "Unknown5" with 9 notes gives
                 // "Unknown591".
                 int suffix = 1;
-                while (!CheckNameAvailable(name + (Utilities.listNotes.Count).ToString() + (suffix).ToString())) suffix++;
-                return name + (Utilities.listNotes.Count).ToString() + (suffix).ToString();
+                while (!CheckNameAvailable(name + Utilities.listNotes.Count.ToString() + suffix.ToString())) suffix++;
+                return name + Utilities.listNotes.Count.ToString() + suffix.ToString();
             }
         }
 
