@@ -266,10 +266,10 @@ namespace RaltaRo
 
         private int ColumnNumber()
         {
-            var text = RTB.CaretPosition;
+            var caret = RTB.CaretPosition;
             // The offset counts TextPointer symbols, which include the element start tag at the
             // line's beginning. The result is therefore reduced by one and clamped at zero.
-            int pos = RTB.CaretPosition.GetLineStartPosition(0).GetOffsetToPosition(text);
+            int pos = RTB.CaretPosition.GetLineStartPosition(0).GetOffsetToPosition(caret);
             return Math.Max(pos - 1, 0);
 
         }
@@ -448,8 +448,8 @@ namespace RaltaRo
 
         private int ColumnNumberMD()
         {
-            var text = RTB_MD.CaretPosition;
-            int pos = RTB_MD.CaretPosition.GetLineStartPosition(0).GetOffsetToPosition(text);
+            var caret = RTB_MD.CaretPosition;
+            int pos = RTB_MD.CaretPosition.GetLineStartPosition(0).GetOffsetToPosition(caret);
             return Math.Max(pos - 1, 0);
         }
 

@@ -364,8 +364,8 @@ namespace RaltaRo
                     Utilities.listTasks[index].Priority = value;
                     Utilities.listTasks[index].IsDone = bool.Parse(CHB_Done.IsChecked.ToString());
 
-                    bool childInfo = bool.Parse(CHB_Done.IsChecked.ToString());
-                    Console.WriteLine($"{childInfo} {index}");
+                    bool isDone = bool.Parse(CHB_Done.IsChecked.ToString());
+                    Console.WriteLine($"{isDone} {index}");
                     Console.WriteLine(Utilities.listTasks[index].IsDone);
 
                     DataHandler.SaveTasks(note);
