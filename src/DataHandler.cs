@@ -21,19 +21,19 @@ internal class DataHandler
         if(!Directory.Exists(parent))
             Directory.CreateDirectory(parent);
 
-        string appFolder = Path.Combine(Path.Combine(path, "BELTAZO-NoTas"), "App");
+        string appFolder = Path.Combine(parent, "App");
         if(!Directory.Exists(appFolder))
             Directory.CreateDirectory(appFolder);
         
-        string notesFolder = Path.Combine(Path.Combine(Path.Combine(path, "BELTAZO-NoTas"), "App"), "Notes");
+        string notesFolder = Path.Combine(appFolder, "Notes");
         if(!Directory.Exists(notesFolder))
             Directory.CreateDirectory(notesFolder);
 
-        string notepadsFile = Path.Combine(Path.Combine(Path.Combine(path, "BELTAZO-NoTas"), "App"), "notepads.json");
+        string notepadsFile = Path.Combine(appFolder, "notepads.json");
         if(!File.Exists(notepadsFile))
             File.Create(notepadsFile).Dispose();
 
-        string notesFile = Path.Combine(Path.Combine(Path.Combine(path, "BELTAZO-NoTas"), "App"), "notes.json");
+        string notesFile = Path.Combine(appFolder, "notes.json");
         if(!File.Exists(notesFile))
             File.Create(notesFile).Dispose();
 
@@ -88,8 +88,8 @@ internal class DataHandler
         {
             if(Directory.Exists(path0))
             {
-                Directory.Move(path0, Path.Combine(path + "/BELTAZO-NoTas/App/Notes", newName));
                 string folder = Path.Combine(path + "/BELTAZO-NoTas/App/Notes", newName);
+                Directory.Move(path0, folder);
                 // Text notes also keep {name}.md, drawings {name}-ink.nts.
                 foreach (string ending in new[] { ".nts", ".md", "-ink.nts" })
                     if(File.Exists(Path.Combine(folder, oldName+ending)))
