@@ -269,7 +269,7 @@ namespace RaltaRo
             var caret = RTB.CaretPosition;
             // The offset counts TextPointer symbols, which include the element start tag at the
             // line's beginning. The result is therefore reduced by one and clamped at zero.
-            int pos = RTB.CaretPosition.GetLineStartPosition(0).GetOffsetToPosition(caret);
+            int pos = caret.GetLineStartPosition(0).GetOffsetToPosition(caret);
             return Math.Max(pos - 1, 0);
 
         }
@@ -449,7 +449,7 @@ namespace RaltaRo
         private int ColumnNumberMD()
         {
             var caret = RTB_MD.CaretPosition;
-            int pos = RTB_MD.CaretPosition.GetLineStartPosition(0).GetOffsetToPosition(caret);
+            int pos = caret.GetLineStartPosition(0).GetOffsetToPosition(caret);
             return Math.Max(pos - 1, 0);
         }
 

@@ -364,7 +364,7 @@ namespace RaltaRo
                     Utilities.listTasks[index].Priority = value;
                     Utilities.listTasks[index].IsDone = bool.Parse(CHB_Done.IsChecked.ToString());
 
-                    bool isDone = bool.Parse(CHB_Done.IsChecked.ToString());
+                    bool isDone = Utilities.listTasks[index].IsDone;
                     Console.WriteLine($"{isDone} {index}");
                     Console.WriteLine(Utilities.listTasks[index].IsDone);
 
